@@ -52,6 +52,7 @@ namespace 统一收款收据开票系统
                 dialog2.EnableMetric = true;
                 if (DialogResult.OK == dialog2.ShowDialog())
                 {
+                    printDocument.PrintController = null;
                     printPreviewControl1.Document = printDocument;
                 }
                 else
