@@ -279,7 +279,7 @@ namespace 统一收款收据开票系统
             dialog.AddExtension = true;
             dialog.ShowDialog();
             filePath = dialog.FileName;
-            if (filePath.IndexOf(":") >= 0)
+            if (filePath != "")
             {
                 try
                 {
@@ -462,7 +462,7 @@ namespace 统一收款收据开票系统
                 CryptoStream stream2 = new CryptoStream(stream, provider.CreateDecryptor(), CryptoStreamMode.Write);
                 stream2.Write(buffer, 0, buffer.Length);
                 stream2.FlushFinalBlock();
-                return Encoding.Default.GetString(stream.ToArray());
+                return Encoding.GetEncoding("UTF-8").GetString(stream.ToArray());
             }
             catch (Exception exception)
             {
