@@ -14,15 +14,14 @@ namespace 统一收款收据开票系统
             {
                 全局.写出数据库文件();
             }
-            载入(args);
+            载入(new IniFiles(Application.StartupPath + "\\db\\Config.INI"), args);
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             Application.Run(new 打印预览());
         }
 
-        public static void 载入(string[] args)
+        public static void 载入(IniFiles iniHelp, string[] args)
         {
-            IniFiles iniHelp = new IniFiles(Application.StartupPath + "\\db\\Config.INI");
             全局.左边空 = iniHelp.IniReadValue("打印设置", "左边空");
             全局.顶边空 = iniHelp.IniReadValue("打印设置", "顶边空");
             全局.左偏移量 = iniHelp.IniReadValue("打印设置", "左偏移量");
