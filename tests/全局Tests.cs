@@ -1,7 +1,8 @@
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace 统一收款收据开票系统.Tests
 {
     using System;
-    using System.Drawing;
     using System.IO;
     using System.Linq;
     using System.Net;
