@@ -2,6 +2,6 @@
 # Installs from Debian what the build, the tests and the start need, and the Access file the tests read.
 set -e
 apt-get update -q
-DEBIAN_FRONTEND=noninteractive apt-get install -y -q mono-complete xvfb xauth fonts-wqy-microhei mdbtools cups printer-driver-cups-pdf
+DEBIAN_FRONTEND=noninteractive apt-get install -y -q mono-complete xvfb fonts-wqy-microhei mdbtools cups printer-driver-cups-pdf
 cd /tmp && apt-get download mrtg-contrib && cd - >/dev/null
 dpkg-deb -x /tmp/mrtg-contrib_*.deb tests/data

@@ -3,7 +3,8 @@
 set -e
 ./printer.sh
 dotnet build src -v q -nologo
+x="$PWD/xvfb.sh"
 cd src/bin/Debug/net48
 export MONO_IOMAP=all LANG=zh_CN.UTF-8
 if [ -n "$DISPLAY" ]; then exec mono 统一收款收据开票系统.exe "$@"; fi
-exec xvfb-run -a -s "-screen 0 1280x900x24" mono 统一收款收据开票系统.exe "$@"
+exec "$x" mono 统一收款收据开票系统.exe "$@"
