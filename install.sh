@@ -3,5 +3,5 @@
 set -e
 apt-get update -q
 DEBIAN_FRONTEND=noninteractive apt-get install -y -q mono-complete xvfb fonts-wqy-microhei mdbtools cups printer-driver-cups-pdf
-cd /tmp && apt-get download mrtg-contrib && cd - >/dev/null
-dpkg-deb -x /tmp/mrtg-contrib_*.deb tests/data
+d=$(mktemp -d) && cd "$d" && apt-get download mrtg-contrib && cd - >/dev/null
+dpkg-deb -x "$d"/mrtg-contrib_*.deb tests/data
