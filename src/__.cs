@@ -274,7 +274,7 @@ namespace 统一收款收据开票系统
             string filePath = "";
             SaveFileDialog dialog = new SaveFileDialog();
             dialog.Title = "请选择要导出的位置";
-            dialog.Filter = "excel xls(*.xls)|*.xls|excel xlsx(*.xlsx)|*.xlsx";
+            dialog.Filter = "excel xls(*.xls)|*.xls";
             dialog.DefaultExt = ".xls";
             dialog.AddExtension = true;
             dialog.ShowDialog();
@@ -284,7 +284,6 @@ namespace 统一收款收据开票系统
                 try
                 {
                     Thread.Sleep(0x3e8);
-                    StreamWriter writer = new StreamWriter(filePath, false, Encoding.GetEncoding("gb2312"));
                     StringBuilder builder = new StringBuilder();
                     for (int j = 0; j < myDGV.Columns.Count; j++)
                     {
@@ -301,11 +300,12 @@ namespace 统一收款收据开票系统
                         {
                             if (myDGV.Columns[j].Visible)
                             {
-                                builder.Append(myDGV.Rows[i].Cells[j].Value.ToString().Trim() + "\t");
+                                builder.Append(Convert.ToString(myDGV.Rows[i].Cells[j].Value).Trim() + "\t");
                             }
                         }
                         builder.Append(Environment.NewLine);
                     }
+                    StreamWriter writer = new StreamWriter(filePath, false, Encoding.GetEncoding("gb2312"));
                     writer.Write(builder.ToString());
                     writer.Flush();
                     writer.Close();
@@ -542,9 +542,14 @@ namespace 统一收款收据开票系统
             process.StartInfo.FileName = fileName;
             process.StartInfo.WindowStyle = ProcessWindowStyle.Normal;
             process.Start();
-            while (process.MainWindowHandle.ToInt32() == 0)
+            int 等待次数 = 0;
+            while (!process.HasExited && (process.MainWindowHandle.ToInt32() == 0) && (等待次数++ < 100))
             {
                 Thread.Sleep(100);
+            }
+            if (process.HasExited)
+            {
+                return;
             }
             SetParent(process.MainWindowHandle, 窗口.Handle);
             ShowWindow(process.MainWindowHandle, 3);

@@ -133,7 +133,7 @@ namespace 统一收款收据开票系统
 
         private void toolStripLabel2_Click(object sender, EventArgs e)
         {
-            printPreviewControl1.Zoom = printPreviewControl1.Zoom - 0.05;
+            printPreviewControl1.Zoom = Math.Max(0.05, printPreviewControl1.Zoom - 0.05);
         }
 
         protected override void Dispose(bool disposing)

@@ -9,6 +9,7 @@ namespace 统一收款收据开票系统.Tests
     using System.Net.Sockets;
     using System.Text;
     using System.Threading;
+    using System.Threading.Tasks;
     using System.Windows.Forms;
     using Xunit;
     using ZXing;
@@ -131,19 +132,26 @@ namespace 统一收款收据开票系统.Tests
             grid.Columns.Add("c", "金额");
             grid.Columns[1].Visible = false;
             grid.Rows.Add("2026-12-15", "0001", "12.50");
-            grid.Rows.Add("2026-12-16", "0002", "30");
+            grid.Rows.Add("2026-12-16", "0002", null);
             string path = Path.Combine(Path.GetTempPath(), "收据.xls");
             File.Delete(path);
-            int forms = 应答对话框(path, () => 全局.导出成表格(grid));
+            int forms = 应答对话框(Path.ChangeExtension(path, null), () => 全局.导出成表格(grid));
             string nl = Environment.NewLine;
-            Assert.Equal("日期\t金额\t" + nl + "2026-12-15\t12.50\t" + nl + "2026-12-16\t30\t" + nl, File.ReadAllText(path, Encoding.GetEncoding("gb2312")));
+            Assert.Equal("日期\t金额\t" + nl + "2026-12-15\t12.50\t" + nl + "2026-12-16\t\t" + nl, File.ReadAllText(path, Encoding.GetEncoding("gb2312")));
             Assert.Equal(2, forms);
             File.Delete(path);
             Assert.Equal(1, 应答对话框(null, () => 全局.导出成表格(grid)));
             Assert.False(File.Exists(path));
         }
 
-        // Answers each dialog that 导出成表格 opens: the file name (or Cancel where it is null), then OK on the message.
+        [Fact]
+        public void 运行外部程序在程序退出时返回()
+        {
+            Form form = new Form();
+            Assert.True(Task.Run(() => 全局.运行外部程序(form, "/bin/true")).Wait(5000));
+        }
+
+        // Answers each dialog that 导出成表格 opens: the file name and the last file type (or Cancel where the name is null), then OK on the message.
         private static int 应答对话框(string fileName, Action action)
         {
             int forms = 0;
@@ -154,9 +162,11 @@ namespace 统一收款收据开票系统.Tests
                 {
                     forms++;
                     ComboBox name = form.Controls.OfType<ComboBox>().FirstOrDefault(c => c.DropDownStyle == ComboBoxStyle.DropDown);
+                    ComboBox type = form.Controls.OfType<ComboBox>().FirstOrDefault(c => c.DropDownStyle == ComboBoxStyle.DropDownList);
                     if (name != null && fileName != null)
                     {
                         name.Text = fileName;
+                        type.SelectedIndex = type.Items.Count - 1;
                     }
                     (fileName == null ? form.CancelButton : form.AcceptButton).PerformClick();
                 }

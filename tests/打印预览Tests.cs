@@ -3,6 +3,7 @@ namespace 统一收款收据开票系统.Tests
     using System.Drawing;
     using System.Drawing.Printing;
     using System.Reflection;
+    using System.Windows.Forms;
     using Xunit;
     using ZXing;
 
@@ -26,6 +27,19 @@ namespace 统一收款收据开票系统.Tests
             Assert.Equal("示例公司于2026-12-15开予张三合计1234.50元", reader.Decode(page).Text);
             reader.Options.PossibleFormats = new[] { BarcodeFormat.CODE_128 };
             Assert.Equal("00001234", reader.Decode(page).Text);
+        }
+
+        [Fact]
+        public void 缩小到底仍可预览()
+        {
+            打印预览 form = new 打印预览();
+            ToolStripButton 缩小 = (ToolStripButton) typeof(打印预览).GetField("toolStripLabel2", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            PrintPreviewControl preview = (PrintPreviewControl) typeof(打印预览).GetField("printPreviewControl1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            for (int i = 0; i < 25; i++)
+            {
+                缩小.PerformClick();
+            }
+            Assert.True(preview.Zoom > 0);
         }
     }
 }
