@@ -253,15 +253,16 @@ namespace 统一收款收据开票系统
             OleDbCommand selectCommand = new OleDbCommand();
             OleDbDataAdapter adapter = new OleDbDataAdapter();
             string connectionString = "Provider =Microsoft.Jet.OLEDB.4.0;Data Source =" + dz + " ;Jet OLEDB:Database Password = " + pass;
-            OleDbConnection connection = new OleDbConnection(connectionString);
-            connection.Open();
-            selectCommand.Connection = connection;
-            selectCommand.CommandType = CommandType.Text;
-            selectCommand.CommandText = "select * from [" + tb.Replace("]", "]]") + "]";
-            adapter.SelectCommand = selectCommand;
-            adapter.Fill(table);
-            selectCommand.ExecuteNonQuery();
-            connection.Dispose();
+            using (OleDbConnection connection = new OleDbConnection(connectionString))
+            {
+                connection.Open();
+                selectCommand.Connection = connection;
+                selectCommand.CommandType = CommandType.Text;
+                selectCommand.CommandText = "select * from [" + tb.Replace("]", "]]") + "]";
+                adapter.SelectCommand = selectCommand;
+                adapter.Fill(table);
+                selectCommand.ExecuteNonQuery();
+            }
             s.Items.Add("");
             foreach (DataRow row in table.Rows)
             {
@@ -367,8 +368,10 @@ namespace 统一收款收据开票系统
             {
                 Uri uri = new Uri(str);
                 Stream responseStream = WebRequest.Create(uri).GetResponse().GetResponseStream();
-                StreamReader reader = new StreamReader(responseStream);
-                return reader.ReadToEnd();
+                using (StreamReader reader = new StreamReader(responseStream))
+                {
+                    return reader.ReadToEnd();
+                }
             }
             return "404";
         }
@@ -380,7 +383,10 @@ namespace 统一收款收据开票系统
                 HttpWebRequest request = (HttpWebRequest) WebRequest.CreateDefault(new Uri(url));
                 request.Method = "HEAD";
                 request.Timeout = 0x5dc;
-                return (((HttpWebResponse) request.GetResponse()).StatusCode == HttpStatusCode.OK);
+                using (HttpWebResponse response = (HttpWebResponse) request.GetResponse())
+                {
+                    return (response.StatusCode == HttpStatusCode.OK);
+                }
             }
             catch
             {
@@ -412,7 +418,7 @@ namespace 统一收款收据开票系统
                 DESCryptoServiceProvider provider = new DESCryptoServiceProvider();
                 byte[] bytes = Encoding.GetEncoding("UTF-8").GetBytes(pToEncrypt);
                 provider.Key = Encoding.ASCII.GetBytes(sKey);
-                provider.IV = Encoding.ASCII.GetBytes(sKey);
+                provider.IV = Encoding.ASCII.GetBytes(sIv);
                 MemoryStream stream = new MemoryStream();
                 CryptoStream stream2 = new CryptoStream(stream, provider.CreateEncryptor(), CryptoStreamMode.Write);
                 stream2.Write(bytes, 0, bytes.Length);
@@ -457,7 +463,7 @@ namespace 统一收款收据开票系统
                     index++;
                 }
                 provider.Key = Encoding.ASCII.GetBytes(sKey);
-                provider.IV = Encoding.ASCII.GetBytes(sKey);
+                provider.IV = Encoding.ASCII.GetBytes(sIv);
                 MemoryStream stream = new MemoryStream();
                 CryptoStream stream2 = new CryptoStream(stream, provider.CreateDecryptor(), CryptoStreamMode.Write);
                 stream2.Write(buffer, 0, buffer.Length);

@@ -83,7 +83,10 @@ namespace 统一收款收据开票系统
             }
             if (全局.是否打印二维码 && 全局.是否实时二维码)
             {
-                graphics.DrawImage(全局.生成二维码(全局.公司名称 + "于" + 全局.日期 + "开予" + 全局.客户 + "合计" + 全局.金额 + "元", 300, 300), 20 + num + float.Parse(全局.左偏移量), 5 + num2 + float.Parse(全局.顶偏移量), float.Parse(全局.图宽), float.Parse(全局.图高));
+                using (Bitmap 二维码 = 全局.生成二维码(全局.公司名称 + "于" + 全局.日期 + "开予" + 全局.客户 + "合计" + 全局.金额 + "元", 300, 300))
+                {
+                    graphics.DrawImage(二维码, 20 + num + float.Parse(全局.左偏移量), 5 + num2 + float.Parse(全局.顶偏移量), float.Parse(全局.图宽), float.Parse(全局.图高));
+                }
             }
             if ((全局.是否打印二维码 && 全局.是否固定图标) && (全局.公司logo != null))
             {
@@ -91,7 +94,10 @@ namespace 统一收款收据开票系统
             }
             if ((全局.是否打印条码 && (全局.编号 != "")))
             {
-                graphics.DrawImage(全局.生成条码(全局.编号, 300, 100), 0x8e + num, 8 + num2, 35f, 10f);
+                using (Bitmap 条码 = 全局.生成条码(全局.编号, 300, 100))
+                {
+                    graphics.DrawImage(条码, 0x8e + num, 8 + num2, 35f, 10f);
+                }
             }
             StringFormat format = new StringFormat {
                 LineAlignment = StringAlignment.Center
@@ -119,6 +125,9 @@ namespace 统一收款收据开票系统
             graphics.DrawString(全局.收款人, font2, brush, rectangle5, format);
             Rectangle rectangle6 = new Rectangle(0x84 + num, 0x45 + num2, 0x29, 0x1a);
             graphics.DrawString(全局.备注, font2, brush, rectangle6);
+            format.Dispose();
+            font2.Dispose();
+            brush.Dispose();
         }
 
         private void toolStripLabel1_Click(object sender, EventArgs e)
