@@ -28,29 +28,24 @@ namespace 统一收款收据开票系统
         private void 打印预览_Load(object sender, EventArgs e)
         {
             IniFiles iniHelp = new IniFiles(Application.StartupPath + "\\db\\Config.INI");
-            string str = iniHelp.IniReadValue("打印机设置", "默认打印机");
-            if (str == "")
+            string 默认打印机 = iniHelp.IniReadValue("打印机设置", "默认打印机");
+            if (默认打印机 != "")
             {
-            }
-            else
-            {
-                printDocument.PrinterSettings.PrinterName = str;
+                printDocument.PrinterSettings.PrinterName = 默认打印机;
             }
             printDocument.DocumentName = "统一收款收据";
-            PaperSize size = new PaperSize("收据纸张", 0x2ec, 400) {
+            printDocument.DefaultPageSettings.PaperSize = new PaperSize("收据纸张", 748, 400) {
                 RawKind = 150
             };
-            printDocument.DefaultPageSettings.PaperSize = size;
-            Margins margins = new Margins(0x1c, 0x1c, 0x1b, 0x1b);
-            printDocument.DefaultPageSettings.Margins = margins;
-            PrintDialog dialog = new PrintDialog();
-            dialog.Document = printDocument;
-            if (DialogResult.OK == dialog.ShowDialog())
+            printDocument.DefaultPageSettings.Margins = new Margins(28, 28, 27, 27);
+            PrintDialog printDialog = new PrintDialog();
+            printDialog.Document = printDocument;
+            if (DialogResult.OK == printDialog.ShowDialog())
             {
-                PageSetupDialog dialog2 = new PageSetupDialog();
-                dialog2.Document = printDocument;
-                dialog2.EnableMetric = true;
-                if (DialogResult.OK == dialog2.ShowDialog())
+                PageSetupDialog pageSetupDialog = new PageSetupDialog();
+                pageSetupDialog.Document = printDocument;
+                pageSetupDialog.EnableMetric = true;
+                if (DialogResult.OK == pageSetupDialog.ShowDialog())
                 {
                     printDocument.PrintController = null;
                     printPreviewControl1.Document = printDocument;
@@ -68,65 +63,55 @@ namespace 统一收款收据开票系统
 
         private void printDocument_PrintPage(object sender, PrintPageEventArgs e)
         {
-            int num;
-            int num2;
-            num = int.Parse(全局.左边空);
-            num2 = int.Parse(全局.顶边空);
+            int 左边空 = int.Parse(全局.左边空);
+            int 顶边空 = int.Parse(全局.顶边空);
             Graphics graphics = e.Graphics;
             Brush brush = new SolidBrush(Color.Black);
-            Font font2 = new Font(全局.字体, float.Parse(全局.字号), FontStyle.Regular);
+            Font font = new Font(全局.字体, float.Parse(全局.字号), FontStyle.Regular);
             graphics.PageUnit = GraphicsUnit.Display;
             graphics.PageUnit = GraphicsUnit.Millimeter;
             if (全局.是否打印日期)
             {
-                graphics.DrawString(全局.日期, font2, brush, (float) (33 + num), (float) (0x15 + num2));
+                graphics.DrawString(全局.日期, font, brush, 33 + 左边空, 21 + 顶边空);
             }
             if (全局.是否打印二维码 && 全局.是否实时二维码)
             {
                 using (Bitmap 二维码 = 全局.生成二维码(全局.公司名称 + "于" + 全局.日期 + "开予" + 全局.客户 + "合计" + 全局.金额 + "元", 300, 300))
                 {
-                    graphics.DrawImage(二维码, 20 + num + float.Parse(全局.左偏移量), 5 + num2 + float.Parse(全局.顶偏移量), float.Parse(全局.图宽), float.Parse(全局.图高));
+                    graphics.DrawImage(二维码, 20 + 左边空 + float.Parse(全局.左偏移量), 5 + 顶边空 + float.Parse(全局.顶偏移量), float.Parse(全局.图宽), float.Parse(全局.图高));
                 }
             }
             if ((全局.是否打印二维码 && 全局.是否固定图标) && (全局.公司logo != null))
             {
-                graphics.DrawImage((Image) 全局.公司logo, 20 + num + float.Parse(全局.左偏移量), 5 + num2 + float.Parse(全局.顶偏移量), float.Parse(全局.图宽), float.Parse(全局.图高));
+                graphics.DrawImage(全局.公司logo, 20 + 左边空 + float.Parse(全局.左偏移量), 5 + 顶边空 + float.Parse(全局.顶偏移量), float.Parse(全局.图宽), float.Parse(全局.图高));
             }
             if ((全局.是否打印条码 && (全局.编号 != "")))
             {
                 using (Bitmap 条码 = 全局.生成条码(全局.编号, 300, 100))
                 {
-                    graphics.DrawImage(条码, 0x8e + num, 8 + num2, 35f, 10f);
+                    graphics.DrawImage(条码, 142 + 左边空, 8 + 顶边空, 35f, 10f);
                 }
             }
             StringFormat format = new StringFormat {
                 LineAlignment = StringAlignment.Center
             };
-            Rectangle layoutRectangle = new Rectangle(0x2f + num, 0x1c + num2, 0x80, 12);
-            graphics.DrawString(全局.客户, font2, brush, layoutRectangle, format);
-            Rectangle rectangle2 = new Rectangle(0x2f + num, 0x28 + num2, 0x51, 12);
-            graphics.DrawString(全局.项目, font2, brush, rectangle2, format);
-            Rectangle rectangle3 = new Rectangle(0x9a + num, 0x28 + num2, 0x13, 12);
-            graphics.DrawString(全局.收款方式, font2, brush, rectangle3, format);
+            graphics.DrawString(全局.客户, font, brush, new Rectangle(47 + 左边空, 28 + 顶边空, 128, 12), format);
+            graphics.DrawString(全局.项目, font, brush, new Rectangle(47 + 左边空, 40 + 顶边空, 81, 12), format);
+            graphics.DrawString(全局.收款方式, font, brush, new Rectangle(154 + 左边空, 40 + 顶边空, 19, 12), format);
             if (全局.大写金额 != "")
             {
-                graphics.DrawImage(this.大写图片.Image, (float) (0x23 + num), (float) (0x3a + num2), 4f, 4f);
-                graphics.DrawString(全局.大写金额, font2, brush, (float) (0x27 + num), (float) (0x3a + num2));
+                graphics.DrawImage(大写图片.Image, 35 + 左边空, 58 + 顶边空, 4f, 4f);
+                graphics.DrawString(全局.大写金额, font, brush, 39 + 左边空, 58 + 顶边空);
             }
             if (全局.金额 != "")
             {
-                decimal num3 = decimal.Parse(全局.金额);
-                string str = string.Format("{0:C2}", num3);
-                graphics.DrawString(str, font2, brush, (float) (0x8b + num), (float) (60 + num2));
+                graphics.DrawString(string.Format("{0:C2}", decimal.Parse(全局.金额)), font, brush, 139 + 左边空, 60 + 顶边空);
             }
-            Rectangle rectangle4 = new Rectangle(0x1f + num, 0x45 + num2, 40, 0x1a);
-            graphics.DrawString(全局.单位备注, font2, brush, rectangle4);
-            Rectangle rectangle5 = new Rectangle(0x58 + num, 0x45 + num2, 0x16, 0x1a);
-            graphics.DrawString(全局.收款人, font2, brush, rectangle5, format);
-            Rectangle rectangle6 = new Rectangle(0x84 + num, 0x45 + num2, 0x29, 0x1a);
-            graphics.DrawString(全局.备注, font2, brush, rectangle6);
+            graphics.DrawString(全局.单位备注, font, brush, new Rectangle(31 + 左边空, 69 + 顶边空, 40, 26));
+            graphics.DrawString(全局.收款人, font, brush, new Rectangle(88 + 左边空, 69 + 顶边空, 22, 26), format);
+            graphics.DrawString(全局.备注, font, brush, new Rectangle(132 + 左边空, 69 + 顶边空, 41, 26));
             format.Dispose();
-            font2.Dispose();
+            font.Dispose();
             brush.Dispose();
         }
 
