@@ -284,13 +284,13 @@ namespace 统一收款收据开票系统
             {
                 try
                 {
-                    Thread.Sleep(0x3e8);
+                    Thread.Sleep(1000);
                     StringBuilder builder = new StringBuilder();
                     for (int j = 0; j < myDGV.Columns.Count; j++)
                     {
                         if (myDGV.Columns[j].Visible)
                         {
-                            builder.Append(myDGV.Columns[j].HeaderText.ToString().Trim() + "\t");
+                            builder.Append(myDGV.Columns[j].HeaderText.Trim() + "\t");
                         }
                     }
                     builder.Append(Environment.NewLine);
@@ -348,7 +348,7 @@ namespace 统一收款收据开票系统
             Ping ping = new Ping();
             try
             {
-                PingReply reply = ping.Send(hostNameOrAddress, 0x3e8);
+                PingReply reply = ping.Send(hostNameOrAddress, 1000);
                 if (reply.Status == IPStatus.Success)
                 {
                     flag = true;
@@ -363,10 +363,9 @@ namespace 统一收款收据开票系统
 
         public static string 读网络文件(string url)
         {
-            string str = url;
-            if (检查网络文件(str))
+            if (检查网络文件(url))
             {
-                Uri uri = new Uri(str);
+                Uri uri = new Uri(url);
                 Stream responseStream = WebRequest.Create(uri).GetResponse().GetResponseStream();
                 using (StreamReader reader = new StreamReader(responseStream))
                 {
@@ -382,7 +381,7 @@ namespace 统一收款收据开票系统
             {
                 HttpWebRequest request = (HttpWebRequest) WebRequest.CreateDefault(new Uri(url));
                 request.Method = "HEAD";
-                request.Timeout = 0x5dc;
+                request.Timeout = 1500;
                 using (HttpWebResponse response = (HttpWebResponse) request.GetResponse())
                 {
                     return (response.StatusCode == HttpStatusCode.OK);
@@ -458,7 +457,7 @@ namespace 统一收款收据开票系统
                 int index = 0;
                 while (index < (pToDecrypt.Length / 2))
                 {
-                    int num2 = Convert.ToInt32(pToDecrypt.Substring(index * 2, 2), 0x10);
+                    int num2 = Convert.ToInt32(pToDecrypt.Substring(index * 2, 2), 16);
                     buffer[index] = (byte) num2;
                     index++;
                 }
@@ -543,9 +542,8 @@ namespace 统一收款收据开票系统
 
         public static void 运行外部程序(Form 窗口, string 地址)
         {
-            string fileName = 地址;
             Process process = new Process();
-            process.StartInfo.FileName = fileName;
+            process.StartInfo.FileName = 地址;
             process.StartInfo.WindowStyle = ProcessWindowStyle.Normal;
             process.Start();
             int 等待次数 = 0;
@@ -564,10 +562,10 @@ namespace 统一收款收据开票系统
         public static string 取CPU号()
         {
             string str = null;
-            ManagementClass class2 = new ManagementClass("win32_Processor");
-            foreach (ManagementObject obj2 in class2.GetInstances())
+            ManagementClass processors = new ManagementClass("win32_Processor");
+            foreach (ManagementObject processor in processors.GetInstances())
             {
-                str = obj2.Properties["Processorid"].Value.ToString();
+                str = processor.Properties["Processorid"].Value.ToString();
                 break;
             }
             return str;
@@ -575,28 +573,25 @@ namespace 统一收款收据开票系统
 
         public static string 获取网卡()
         {
-            string str3;
             try
             {
                 string str = "";
-                ManagementClass class2 = new ManagementClass("Win32_NetworkAdapterConfiguration");
-                foreach (ManagementObject obj2 in class2.GetInstances())
+                ManagementClass adapters = new ManagementClass("Win32_NetworkAdapterConfiguration");
+                foreach (ManagementObject adapter in adapters.GetInstances())
                 {
-                    if ((bool) obj2["IPEnabled"])
+                    if ((bool) adapter["IPEnabled"])
                     {
-                        str = obj2["MacAddress"].ToString();
+                        str = adapter["MacAddress"].ToString();
                         break;
                     }
                 }
-                class2 = null;
                 str = str.Replace(":", "");
                 return str;
             }
             catch
             {
-                str3 = "unknow";
+                return "unknow";
             }
-            return str3;
         }
     }
 }
